@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class HideAdsOnClick : MonoBehaviour {
+	public void OnClick(){
+		// Hides whatever ads are showing when clicked.
+		Globals.hideAds();
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class SelectPreviousBike : MonoBehaviour {
+
+  public BikeColorSelector bikeColorSelector;
+
+  /// <summary>
+  /// Holds no bike state and defers entirely to the selector.
+  /// </summary>
+  public void OnClick() {
+    bikeColorSelector.SelectPreviousBike();
+  }
+}
