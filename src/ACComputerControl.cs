@@ -676,8 +676,8 @@ public class ACComputerControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Checks the raw counter against one lap's length, so on later laps it is false once the
-	/// counter reaches waypoints.Count.
+	/// Checks the lap's own waypoint index, as the lines that index waypoints use it, against one
+	/// lap's length.
 	/// </summary>
 	public bool IsCurWayValid()
 	{
@@ -685,7 +685,8 @@ public class ACComputerControl : MonoBehaviour {
 		if(waypoints.Count > 0)
 		{
 			int waypointCount = waypoints.Count;
-			isValid = (currentWaypoint > -1) && (currentWaypoint < waypointCount);
+			int checkpoint = currentWaypoint - (waypointCount * (lap - 1));
+			isValid = (checkpoint > -1) && (checkpoint < waypointCount);
 		}
 
 		return isValid;

@@ -127,11 +127,9 @@ public class SkyDomeManager : MonoBehaviour {
 
 		MeshFilter comp = (MeshFilter)GetComponent(typeof(MeshFilter));
 		
-		// Triangles are set before vertices; a rebuild with more vertices than the old mesh may
-		// fail the index check.
-		comp.mesh.triangles = tris;
 		comp.mesh.vertices = verts;
 		comp.mesh.normals = normals;
 		comp.mesh.uv = uvs;
+		comp.mesh.triangles = tris;
 	}
 }

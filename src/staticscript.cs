@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class staticscript : MonoBehaviour {
+	public static bool goStatic = false;
+}

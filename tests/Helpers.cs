@@ -1,0 +1,54 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a fresh install: no objects, no saved preferences, the plug-ins' state
+/// cleared, then loads one of the example's scenes.
+/// </summary>
+public abstract class GameTest : IDisposable {
+	protected GameTest() {
+		Engine.Reset();
+		Scenes.Register();
+		AllStatsManager.Reset();
+		ACInputButton.Clear();
+		Globals.isAmazonVersion = false;
+		Globals.isShowingPopup = false;
+		Globals.isWaitingForPopup = false;
+		Globals.isShowingBannerAd = false;
+		GoogleIAB.payPurchases = false;
+		AmazonIAP.payPurchases = false;
+		AdMobAndroid.bannerShown = false;
+		AdMobAndroid.interstitialsShown = 0;
+		EtceteraAndroid.alertTitle = null;
+		EtceteraAndroid.askedForReview = false;
+		FlurryAndroid.sessionStarted = false;
+		AdMobAndroid.interstitialRequested = false;
+	}
+
+	public void Dispose() {
+		Globals.isAmazonVersion = false;
+	}
+
+	/// <summary>The main menu after its first frames, with the welcome alert answered.</summary>
+	protected void Menu() {
+		Engine.Load("Main Menu");
+		Play.Frames(3);
+		Play.AnswerAlert();
+		Play.Frames(1);
+	}
+
+	/// <summary>A race after the tutorial and the countdown, with the player on the road.</summary>
+	protected ranking Race(int level = 1) {
+		Engine.Load("Level " + level);
+		Play.StartRace();
+		Play.Seconds(3.1f);
+		return Scenes.Get<ranking>("LevelControl");
+	}
+
+	protected void NoScriptErrors() {
+		Assert.Empty(Debug.exceptions);
+	}
+}
