@@ -250,7 +250,7 @@ public static class Scenes {
 
 		// Level 1 is open, the others are bought or won; level 10 is not bundled and is downloaded.
 		GameObject loadingScreen = Obj("Loading Screen", ui);
-		Obj("Loading Spinner", loadingScreen);
+		Show(Obj("Loading Spinner", loadingScreen), false);
 		loadingScreen.AddComponent<SetActiveOnEnable>().gameObj = Get("Loading Spinner");
 		GameObject loadButton = Obj("Loading Panel", loadingScreen);
 		Label("Loading Label", loadButton, "");
