@@ -20,6 +20,8 @@ public abstract class GameTest : IDisposable {
 		Globals.isShowingBannerAd = false;
 		GoogleIAB.payPurchases = false;
 		AmazonIAP.payPurchases = false;
+		GoogleIAB.lastPurchase = null;
+		AmazonIAP.lastPurchase = null;
 		AdMobAndroid.bannerShown = false;
 		AdMobAndroid.interstitialsShown = 0;
 		EtceteraAndroid.alertTitle = null;

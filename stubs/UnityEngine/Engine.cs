@@ -22,7 +22,7 @@ namespace UnityEngine
 
 		/// <summary>Clears every object, saved preference and clock: a fresh install.</summary>
 		public static void Reset() {
-			foreach (GameObject go in Scene.objects.ToArray()) Scene.DestroyObject(go, false);
+			foreach (GameObject go in Scene.objects.ToArray()) Scene.DestroyObject(go);
 			Scene.objects.Clear();
 			Scene.behaviours.Clear();
 			Scene.invokes.Clear();
@@ -241,11 +241,9 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.finished);
 		}
 
-		internal static void DestroyObject(GameObject go, bool notify = true) {
+		internal static void DestroyObject(GameObject go) {
 			if (go.destroyed) return;
-			if (notify) {
-				foreach (Behaviour b in LiveBehaviours(go)) if (b.live) SetLive(b, false);
-			}
+			foreach (Behaviour b in LiveBehaviours(go)) if (b.live) SetLive(b, false);
 			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 			MarkDestroyed(go);
 		}
