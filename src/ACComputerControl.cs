@@ -112,8 +112,9 @@ public class ACComputerControl : MonoBehaviour {
 			{
 				currentWaypoint++;
 				trackCheckpoint = checkpoint;
-				// The counter has gone past the end of this lap, so the lap and its passed list
-				// move on before the checkpoint is recorded.
+				passedWaypoints[lap - 1].Add(checkpoint);
+				// The counter has gone past the end of this lap, so once the checkpoint is recorded
+				// in the lap it belongs to, the lap and its passed list move on.
 				if(currentWaypoint >= waypoints.Count * lap)
 				{
 					lap++;
@@ -122,7 +123,6 @@ public class ACComputerControl : MonoBehaviour {
 						passedWaypoints.Add(new List<int>());
 					}
 				}
-				passedWaypoints[lap - 1].Add(checkpoint);
 			}
 			else if(!doLaps && currentWaypoint + 1 >= waypoints.Count)
 			{

@@ -43,11 +43,26 @@ public abstract class GameTest : IDisposable {
 	}
 
 	/// <summary>A race after the tutorial and the countdown, with the player on the road.</summary>
-	protected ranking Race(int level = 1) {
+	protected ranking Race(int level = 1, bool rivals = false) {
 		Engine.Load("Level " + level);
+		if (!rivals) {
+			foreach (string racer in new string[] { "Racer 1", "Racer 2", "Parked Car" }) {
+				Scenes.Get(racer).SetActive(false);
+			}
+		}
 		Play.StartRace();
 		Play.Seconds(3.1f);
 		return Scenes.Get<ranking>("LevelControl");
+	}
+
+	/// <summary>Races round the track, steering by tilt, until done or the time is up.</summary>
+	protected static bool RaceUntil(Func<bool> done, float seconds) {
+		for (float t = 0; t < seconds; t += 0.02f) {
+			if (done()) return true;
+			Play.SteerToNextWaypoint();
+			Play.Frames(1);
+		}
+		return done();
 	}
 
 	protected void NoScriptErrors() {

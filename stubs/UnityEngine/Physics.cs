@@ -87,7 +87,8 @@ namespace UnityEngine
 			foreach (Collider c in GetComponentsInChildren<Collider>()) if (c.Usable && c.attachedRigidbody == this) list.Add(c);
 			return list;
 		}
-		/// <summary>Sweeps the body's boxes along a direction; boxes it starts inside are passed over.</summary>
+		/// <summary>Sweeps the body's boxes along a direction against the static boxes; boxes it starts
+		/// inside are passed over.</summary>
 		public bool SweepTest(Vector3 direction, out RaycastHit hit, float distance) {
 			hit = new RaycastHit();
 			bool found = false;
@@ -96,7 +97,7 @@ namespace UnityEngine
 				if (own.isTrigger) continue;
 				Bounds b = own.bounds;
 				foreach (Collider c in Physics.AllColliders()) {
-					if (c.isTrigger || c.attachedRigidbody == this) continue;
+					if (c.isTrigger || c.attachedRigidbody != null) continue;
 					Bounds o = c.bounds;
 					Bounds grown = new Bounds(o.center, o.size + b.size);
 					float t;
@@ -254,11 +255,15 @@ namespace UnityEngine
 			body.velocity = v;
 		}
 
+		/// <summary>As in the engine, a collision needs a moving (non-kinematic) body; a trigger any body.</summary>
 		static void Send(Contact c, bool enter) {
 			bool trigger = c.a.isTrigger || c.b.isTrigger;
+			if (!trigger && !Moving(c.a.attachedRigidbody) && !Moving(c.b.attachedRigidbody)) return;
 			Deliver(c.a, c.b, trigger, enter);
 			Deliver(c.b, c.a, trigger, enter);
 		}
+
+		static bool Moving(Rigidbody body) { return body != null && !body.isKinematic; }
 
 		static void Deliver(Collider self, Collider other, bool trigger, bool enter) {
 			object arg = other;
