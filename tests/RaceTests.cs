@@ -251,6 +251,22 @@ public class RaceTests : GameTest {
 	}
 
 	[Fact]
+	public void ACrashedRiderGetsBackUpOnAnyButton() {
+		Race();
+		ACAttack attack = Player().GetComponentInChildren<ACAttack>();
+		attack.OnHit();
+		attack.Crash();
+		attack.animation.Play("drive-crash-standup");
+		Play.Seconds(0.5f);
+		Assert.True(attack.HasCrashed());
+		Assert.True(attack.animation.IsPlaying("drive-crash-standup"));
+		Play.Tap("Brake Button");
+		Assert.False(attack.HasCrashed());
+		Assert.Equal(1f, Scenes.Get<UISlider>("Health Bar").sliderValue);
+		NoScriptErrors();
+	}
+
+	[Fact]
 	public void ComputerRacersLapCatchUpAndRideBeside() {
 		Race(1, true);
 		Scenes.Get<pauseMenu>("LevelControl").lapCount = 99;
