@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -22,11 +23,17 @@ public static class Play {
 		Frames(2);
 	}
 
-	/// <summary>Puts a finger on a race button, or lifts it, at the button's place on the screen.</summary>
+	static List<string> fingers = new List<string>();
+
+	/// <summary>Puts a finger on a race button, or lifts it, at the button's place on the screen;
+	/// each button has a finger of its own.</summary>
 	public static void Touch(string name, bool down) {
 		Camera ui = Scenes.Get<Camera>("UI Camera");
 		Vector3 point = ui.WorldToScreenPoint(Scenes.Get(name).transform.position);
-		Input.SetTouch(Math.Abs(name.GetHashCode() % 100), point, down);
+		if (!fingers.Contains(name)) {
+			fingers.Add(name);
+		}
+		Input.SetTouch(fingers.IndexOf(name), point, down);
 	}
 
 	public static void Tap(string name) {
