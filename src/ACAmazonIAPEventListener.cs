@@ -29,7 +29,7 @@ public class ACAmazonIAPEventListener : MonoBehaviour {
 	}
 
 	private void purchaseSuccessfulEvent(string sku) {
-		Globals.CreditProduct(sku);
+		ACIABAndroidEventListener.CreditProduct(sku);
 	}
 
 	/// <summary>

@@ -32,7 +32,21 @@ public class ACIABAndroidEventListener : MonoBehaviour {
 	}
 
 	private void purchaseSucceededEvent(string sku) {
-		Globals.CreditProduct(sku);
+		CreditProduct(sku);
+	}
+
+	/// <summary>
+	/// Credits a bought product, the paid build's suffix taken off first: "removeads" removes the
+	/// full-screen ads, "<n>bonusbucks" adds n bonus bucks.
+	/// </summary>
+	public static void CreditProduct(string sku) {
+		string product = sku.Substring(0, sku.Length - Globals.GetSuffixedSku(string.Empty).Length);
+		if (product == "removeads") {
+			ACPrefsManager.SetRemoveAds(true);
+		}
+		else if (product.EndsWith("bonusbucks")) {
+			ACPrefsManager.IncrementBonusBucks(int.Parse(product.Replace("bonusbucks", string.Empty)));
+		}
 	}
 
 	/// <summary>

@@ -77,22 +77,6 @@ public class Globals
 		}
     }
 	
-	/// <summary>
-	/// Credits a bought product: "removeads" removes the ads, "<n>bonusbucks" adds n bonus bucks.
-	/// </summary>
-	public static void CreditProduct(string sku)
-	{
-		string product = sku.Substring(0, sku.Length - suffix.Length);
-		if (product == "removeads")
-		{
-			ACPrefsManager.SetRemoveAds(true);
-		}
-		else if (product.EndsWith("bonusbucks"))
-		{
-			ACPrefsManager.IncrementBonusBucks(int.Parse(product.Replace("bonusbucks", string.Empty)));
-		}
-	}
-	
 	public static bool CanRestorePurchases()
 	{
 		return false;
