@@ -89,10 +89,6 @@ public static class Scenes {
 		return animation;
 	}
 
-	static void Show(GameObject go, bool active) {
-		go.SetActive(active);
-	}
-
 	// ---------------------------------------------------------------- Main Menu
 
 	public static void BuildMenu() {
@@ -192,9 +188,9 @@ public static class Scenes {
 				buy.otherLabel = nameLabel;
 				buy.lightToDisable = Obj("Rider 3 Light", screen).AddComponent<Light>();
 			}
-			Button("Rider " + n + " Back", screen, "BACK").AddComponent<SwitchMenus>();
-			Get<SwitchMenus>("Rider " + n + " Back").currentObject = screen;
-			Get<SwitchMenus>("Rider " + n + " Back").nextObject = main;
+			SwitchMenus riderBack = Button("Rider " + n + " Back", screen, "BACK").AddComponent<SwitchMenus>();
+			riderBack.currentObject = screen;
+			riderBack.nextObject = main;
 
 			GameObject bikeScreen = Obj("Bike " + n + " Screen", ui);
 			bikeManager.bikeScreens[n - 1] = bikeScreen;
@@ -221,8 +217,8 @@ public static class Scenes {
 			SwitchMenus bikeBack = Button("Bike " + n + " Back", bikeScreen, "BACK").AddComponent<SwitchMenus>();
 			bikeBack.currentObject = bikeScreen;
 			bikeBack.nextObject = screen;
-			Show(screen, false);
-			Show(bikeScreen, false);
+			screen.SetActive(false);
+			bikeScreen.SetActive(false);
 		}
 		Button("Play", main, "PLAY").AddComponent<SelectRider>().currentScreen = main;
 		SwitchMenus toOptions = Button("Options", main, "OPTIONS").AddComponent<SwitchMenus>();
@@ -246,16 +242,16 @@ public static class Scenes {
 		buyWeapon.currentScreen = weaponScreen;
 		buyWeapon.hideObjectOnPurchased = Obj("Weapon Price Tag", weaponScreen);
 		weapons.pickWeaponButton = pickWeapon;
-		Show(weaponScreen, false);
+		weaponScreen.SetActive(false);
 
 		// Level 1 is open, the others are bought or won; level 10 is not bundled and is downloaded.
 		GameObject loadingScreen = Obj("Loading Screen", ui);
-		Show(Obj("Loading Spinner", loadingScreen), false);
+		Obj("Loading Spinner", loadingScreen).SetActive(false);
 		loadingScreen.AddComponent<SetActiveOnEnable>().gameObj = Get("Loading Spinner");
 		GameObject loadButton = Obj("Loading Panel", loadingScreen);
 		Label("Loading Label", loadButton, "");
 		loadButton.AddComponent<LoadSelectedLevel>();
-		Show(loadingScreen, false);
+		loadingScreen.SetActive(false);
 		for (int n = 1; n <= 10; n++) {
 			GameObject screen = Obj("Level " + n + " Screen", levelParent);
 			levelManager.levelScreens[n - 1] = screen;
@@ -272,7 +268,7 @@ public static class Scenes {
 				buy.purchaseKey = "l" + n;
 				buy.bonusBucksPrice = 10;
 			}
-			Show(screen, false);
+			screen.SetActive(false);
 		}
 
 		// Options.
@@ -288,7 +284,7 @@ public static class Scenes {
 		GameObject credits = Obj("Credits Panel", options);
 		Button("Credits", options, "CREDITS").AddComponent<SetInactiveOnEnableActiveOnClick>().gameObj = credits;
 		Button("Close Options", options, "BACK").AddComponent<DisableMenu>().currentObject = options;
-		Show(options, false);
+		options.SetActive(false);
 
 		// The bonus bucks store opens over whichever screen is up and gives it back on closing.
 		GameObject store = Obj("Global Bucks Store", ui);
@@ -307,7 +303,7 @@ public static class Scenes {
 		bigBuy.currentObject = store;
 		Button("Restore Purchases", store, "RESTORE").AddComponent<OnClickRestorePurchases>();
 		Button("Close Store", store, "BACK").AddComponent<DisableMenu>().currentObject = store;
-		Show(store, false);
+		store.SetActive(false);
 
 		// Web builds: the portal's user info and the social profile.
 		GameObject web = Obj("KongregateAPI");
@@ -356,7 +352,7 @@ public static class Scenes {
 
 	static string[] riderClips = { "mount-bike", "idle", "drive-loop", "drive-left", "drive-right", "drive-hit1", "drive-hit2", "wobble", "punch-left", "kick-right", "drive-nitro", "backwards", "stoppie 180", "drive-crash-standup", "wheelie", "flamingo", "swing-left", "swing-right", "crash" };
 
-	static GameObject Rider(string name, GameObject bike, GameObject prefabs) {
+	static GameObject Rider(string name, GameObject bike) {
 		GameObject rider = Obj(name, bike);
 		rider.transform.localPosition = new Vector3(0, 1, 0);
 		Renderer(rider);
@@ -398,7 +394,7 @@ public static class Scenes {
 		sound.engineClip = new AudioClip("engine");
 		sound.tunnelClip = new AudioClip("engine tunnel");
 		GameObject body = Obj(name + " Body", bike);
-		GameObject rider = Rider(name + " Rider", bike, prefabs);
+		GameObject rider = Rider(name + " Rider", bike);
 		RiderBikeSelector selector = bike.AddComponent<RiderBikeSelector>();
 		selector.applicableRiders = riders;
 		selector.riderRenderer = rider.GetComponent<Renderer>();
@@ -464,10 +460,7 @@ public static class Scenes {
 		control.waypointMaxSpeedAhead = 30f;
 		control.waypointMaxSpeedBehind = 42f;
 		control.waypointMaxSpeed = 30f;
-		GameObject rider = Obj(name + " Rider", racer);
-		rider.transform.localPosition = new Vector3(0, 1, 0);
-		Renderer(rider);
-		Clips(rider, riderClips);
+		GameObject rider = Rider(name + " Rider", racer);
 		ACEnemy enemy = rider.AddComponent<ACEnemy>();
 		enemy.tricks = new string[] { "wheelie", "flamingo" };
 		enemy.m_MinimumReactionTime = 0.8f;

@@ -92,7 +92,6 @@ namespace UnityEngine
 			}
 			Physics.contacts.Clear();
 			Application.loadedLevelName = name;
-			foreach (KeyValuePair<int, string> pair in sceneNames) if (pair.Value == name) Application.loadedLevel = pair.Key;
 			Scene.building = true;
 			try { builders[name](); }
 			finally { Scene.building = false; }
@@ -368,25 +367,22 @@ namespace UnityEngine
 	{
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
 		static HashSet<string> keysUp = new HashSet<string>();
-		static bool[] mouse = new bool[3], mouseUp = new bool[3], mouseDown = new bool[3];
+		static bool[] mouse = new bool[3], mouseUp = new bool[3];
 		static List<Touch> touchList = new List<Touch>();
 		public static Vector3 mousePosition;
 		public static Vector3 acceleration;
 
 		public static Touch[] touches { get { return touchList.ToArray(); } }
-		public static int touchCount { get { return touchList.Count; } }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
 		public static bool GetKeyUp(string name) { return keysUp.Contains(name); }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key.ToString().ToLower()); }
 		public static bool GetMouseButton(int button) { return mouse[button]; }
 		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
-		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
 
 		// The host's calls.
 		public static void SetAxis(string name, float value) { axes[name] = value; }
 		public static void ReleaseKey(string name) { keysUp.Add(name); }
 		public static void SetMouseButton(int button, bool down) {
-			if (down && !mouse[button]) mouseDown[button] = true;
 			if (!down && mouse[button]) mouseUp[button] = true;
 			mouse[button] = down;
 		}
@@ -399,7 +395,6 @@ namespace UnityEngine
 		internal static void EndFrame() {
 			keysUp.Clear();
 			mouseUp = new bool[3];
-			mouseDown = new bool[3];
 			touchList.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
 			for (int i = 0; i < touchList.Count; i++) {
 				Touch t = touchList[i];
@@ -412,7 +407,6 @@ namespace UnityEngine
 			keysUp.Clear();
 			mouse = new bool[3];
 			mouseUp = new bool[3];
-			mouseDown = new bool[3];
 			touchList.Clear();
 			mousePosition = Vector3.zero;
 			acceleration = Vector3.zero;
@@ -424,7 +418,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName = "";
-		public static int loadedLevel;
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static bool quitRequested;
 		public static string openedURL;
@@ -445,7 +438,6 @@ namespace UnityEngine
 		public static void ExternalEval(string script) { externalCalls.Add(script); }
 		internal static void Reset() {
 			loadedLevelName = "";
-			loadedLevel = 0;
 			quitRequested = false;
 			openedURL = null;
 			externalCalls.Clear();

@@ -62,40 +62,28 @@ namespace UnityEngine
 	public class Mesh : Object
 	{
 		Vector3[] verts = new Vector3[0];
-		List<int[]> submeshes = new List<int[]> { new int[0] };
+		int[] tris = new int[0];
 		public Vector3[] normals = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
 		public Color[] colors = new Color[0];
 		public Color32[] colors32 = new Color32[0];
 		public Vector3[] vertices { get { return verts; } set { verts = value; } }
-		public int subMeshCount {
-			get { return submeshes.Count; }
-			set { while (submeshes.Count < value) submeshes.Add(new int[0]); while (submeshes.Count > value) submeshes.RemoveAt(submeshes.Count - 1); }
-		}
+		/// <summary>One submesh, as every mesh made here has.</summary>
+		public int subMeshCount { get { return 1; } }
+		/// <summary>Like the engine, triangles that index past the vertices are refused with an error.</summary>
 		public int[] triangles {
-			get {
-				List<int> all = new List<int>();
-				foreach (int[] s in submeshes) all.AddRange(s);
-				return all.ToArray();
-			}
+			get { return tris; }
 			set {
-				if (!Valid(value)) return;
-				submeshes = new List<int[]> { value };
-			}
-		}
-		public int[] GetTriangles(int submesh) { return submeshes[submesh]; }
-		public void SetTriangles(int[] tris, int submesh) { if (Valid(tris)) submeshes[submesh] = tris; }
-		bool Valid(int[] tris) {
-			foreach (int i in tris) {
-				if (i < 0 || i >= verts.Length) {
-					Debug.LogError("Mesh.triangles is out of bounds. The supplied triangle array has an index out of range.");
-					return false;
+				foreach (int i in value) {
+					if (i < 0 || i >= verts.Length) {
+						Debug.LogError("Mesh.triangles is out of bounds. The supplied triangle array has an index out of range.");
+						return;
+					}
 				}
+				tris = value;
 			}
-			return true;
 		}
-		public void RecalculateBounds() {}
-		public void RecalculateNormals() {}
+		public int[] GetTriangles(int submesh) { return tris; }
 	}
 
 	public class MeshFilter : Component
@@ -210,7 +198,7 @@ namespace UnityEngine
 	public class AnimationState : Object
 	{
 		public AnimationClip clip;
-		public float time, speed = 1f, weight = 1f;
+		public float time, speed = 1f;
 		public WrapMode wrapMode;
 		public bool enabled;
 		public float length { get { return clip.length; } }
@@ -225,7 +213,6 @@ namespace UnityEngine
 	{
 		List<AnimationState> states = new List<AnimationState>();
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 
 		public void AddClip(AnimationClip clip, string newName) {
 			states.Add(new AnimationState { clip = clip, name = newName, wrapMode = clip.wrapMode });

@@ -25,7 +25,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !(o == null); }
 		public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
 		public override int GetHashCode() { return id; }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name; }
 
 		public static void Destroy(Object o) {
@@ -146,8 +145,6 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 
 		/// <summary>Calls the named method, public or private, on every script of this object.</summary>
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
@@ -166,11 +163,6 @@ namespace UnityEngine
 			return null;
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) {
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in Scene.objects) if (go.tag == tag && go.activeInHierarchy) list.Add(go);
-			return list.ToArray();
-		}
 	}
 
 	public class Component : Object
@@ -191,7 +183,6 @@ namespace UnityEngine
 		public Collider collider { get { return gameObject.collider; } }
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Animation animation { get { return gameObject.animation; } }
-		public Camera camera { get { return gameObject.camera; } }
 		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 
 		/// <summary>Lets an engine part copy the state that field copying can't (Instantiate).</summary>
@@ -216,7 +207,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public void Invoke(string methodName, float time) { Scene.invokes.Add(new Scene.Pending { target = this, method = methodName, at = Time.time + time }); }
-		public void CancelInvoke() { Scene.invokes.RemoveAll(p => p.target == (object)this); }
 		public Coroutine StartCoroutine(IEnumerator routine) {
 			Coroutine c = new Coroutine { owner = this, routine = routine };
 			Scene.coroutines.Add(c);
@@ -227,8 +217,6 @@ namespace UnityEngine
 			MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			return StartCoroutine((IEnumerator)m.Invoke(this, null));
 		}
-		public void StopAllCoroutines() { Scene.coroutines.RemoveAll(c => c.owner == this); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	/// <summary>A running coroutine: resumed each frame, waiting on a yielded WWW until it is done.</summary>

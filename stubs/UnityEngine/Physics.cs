@@ -60,7 +60,6 @@ namespace UnityEngine
 		public float suspensionDistance = 0.1f;
 		public JointSpring suspensionSpring;
 		public WheelFrictionCurve sidewaysFriction, forwardFriction;
-		public float motorTorque, brakeTorque, steerAngle;
 		public bool isGrounded { get { WheelHit hit; return GetGroundHit(out hit); } }
 		public bool GetGroundHit(out WheelHit hit) {
 			hit = new WheelHit();
@@ -78,7 +77,7 @@ namespace UnityEngine
 		public Vector3 velocity, angularVelocity, centerOfMass;
 		public bool isKinematic;
 		public bool useGravity = true;
-		public float drag, angularDrag = 0.05f, mass = 1f;
+		public float drag, mass = 1f;
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }

@@ -48,7 +48,6 @@ namespace UnityEngine
 		void Wait() { task.Wait(); }
 		public string error { get { Wait(); return error_; } }
 		public string text { get { Wait(); return text_; } }
-		public byte[] bytes { get { Wait(); return bytes_; } }
 		public AssetBundle assetBundle { get { Wait(); return error_ == null ? new AssetBundle { name = url } : null; } }
 		/// <summary>A texture sized from the PNG header of the answer.</summary>
 		public Texture2D texture {
