@@ -1,7 +1,9 @@
 // Stand-in for the engine's physics, kept plain: every collider is a box in world space (the
-// BoxCollider's box through its transform, as an axis-aligned box). Ray casts, sweeps and wheel
-// ground checks cast against those boxes; each fixed step moves the non-kinematic bodies by their
-// velocity, pushes them out of solid boxes and sends the trigger and collision messages.
+// BoxCollider's box through its transform, as an axis-aligned box). Ray casts, sweeps (against the
+// static boxes) and wheel ground checks cast against those boxes; each fixed step moves the
+// non-kinematic bodies by their velocity, lets grounded wheels take away the sideways slide (the
+// tyres' grip), pushes bodies out of static solid boxes and sends the trigger messages (any body)
+// and collision messages (at least one non-kinematic body, as in the engine).
 using System;
 using System.Collections.Generic;
 
