@@ -80,7 +80,7 @@ public static class Program {
 
 		ranking rank = Scenes.Get<ranking>("LevelControl");
 		pauseMenu menu = Scenes.Get<pauseMenu>("LevelControl");
-		int lastCheckpoint = -1, fights = 0, deaths = 0, stuntFrames = 0;
+		int lastCheckpoint = -1, deaths = 0, stuntFrames = 0;
 		bool tookNitro = false, sawRacerBeside = false, stunted = false;
 		for (int frame = 0; frame < 60 * 50 && !menu.IsGameOver(); frame++) {
 			Play.SteerToNextWaypoint();
@@ -91,7 +91,6 @@ public static class Program {
 					Say("  a racer rides beside you (" + (acPlayer.leftEnemy != null ? acPlayer.leftEnemy.name + " left" : acPlayer.rightEnemy.name + " right") + "): punch and kick!");
 				}
 				sawRacerBeside = true;
-				fights++;
 				Play.Touch("Attack Button", frame % 2 == 0);
 			} else {
 				Play.Touch("Attack Button", false);
