@@ -28,12 +28,16 @@ public static class Program {
 		return "none";
 	}
 
+	static string CameraOn() {
+		return Scenes.Get<carselection>("Main Camera").target.name;
+	}
+
 	public static int Main() {
 		Scenes.Register();
 		Engine.Load("Main Menu");
 		Play.Frames(10);
 		Say("== Main menu");
-		Say("screen: " + Screen() + ", bonus bucks: " + Play.Text("Global Bucks Label") + ", " + Play.Text("Career Score Label").Replace("\\n", " "));
+		Say("screen: " + Screen() + ", bonus bucks: " + Play.Text("Global Bucks Label") + ", " + Play.Text("Career Score Label").Replace("\\n", " ") + ", camera on: " + CameraOn());
 		Say("alert: " + EtceteraAndroid.alertTitle + " - " + EtceteraAndroid.alertMessage);
 		Expect(EtceteraAndroid.alertTitle == "Welcome", "the menu tutorial opens on the first visit");
 		Expect(!AdMobAndroid.bannerShown, "the banner waits while the alert is open");
@@ -52,7 +56,7 @@ public static class Program {
 
 		Say("== Bike");
 		Play.Click("Rider 1 Pick");
-		Say("screen: " + Screen() + ", bonus bucks: " + Play.Text("Global Bucks Label"));
+		Say("screen: " + Screen() + ", bonus bucks: " + Play.Text("Global Bucks Label") + ", camera on: " + CameraOn());
 		Expect(Screen() == "Bike 1 Screen", "PICK RIDER opens the rider's bike");
 		Play.Click("Bike 1 Next Colour");
 		Say("bike colour: " + Scenes.Get<Renderer>("Bike 1 Model").material.mainTexture.name);
@@ -63,10 +67,11 @@ public static class Program {
 		Play.Click("Bike 1 Pick");
 		Say("screen: " + Screen() + ", weapon shown: " + (Scenes.Get("Fists").activeSelf ? "Fists" : "?") + ", button: " + Play.Text("Pick Weapon Label"));
 		Play.Click("Pick Weapon");
-		Say("screen: " + Screen() + ", " + Play.Text("Level 1 Best").Replace("\\n", " "));
+		Say("screen: " + Screen() + ", " + Play.Text("Level 1 Best").Replace("\\n", " ") + ", camera on: " + CameraOn());
 		Expect(Screen() == "Level 1 Screen", "the free weapon goes on to the level screen");
 		Scenes.Get("Level 1 Race").SendMessage("OnClick");
-		Say("screen: " + Screen() + ": " + Play.Text("Loading Label") + " (full-screen ads shown: " + AdMobAndroid.interstitialsShown + ")");
+		Say("screen: " + Screen() + ": " + Play.Text("Loading Label") + " (full-screen ads shown: " + AdMobAndroid.interstitialsShown + "), camera on: " + CameraOn());
+		Expect(CameraOn() == "Loading Stand", "the menu camera follows the menu to the loading stand");
 		Play.Frames(2);
 
 		Say("== Race: " + Application.loadedLevelName);

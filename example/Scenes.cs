@@ -57,6 +57,13 @@ public static class Scenes {
 		return go;
 	}
 
+	/// <summary>NGUI's button message: a click also tells the menu camera what to frame.</summary>
+	static void CameraMessage(GameObject button, string function) {
+		UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+		message.target = Get("Main Camera");
+		message.functionName = function;
+	}
+
 	static UISlider Slider(string name, GameObject parent) {
 		UISlider slider = Obj(name, parent).AddComponent<UISlider>();
 		slider.foreground = Obj(name + " Foreground", slider.gameObject).transform;
@@ -133,9 +140,9 @@ public static class Scenes {
 		Button("Quit", main, "QUIT").AddComponent<OnClickQuit>();
 		Button("Website", main, "WEBSITE").AddComponent<OnClickURL>().URL = "https://www.studio.example/";
 		OnClickURLBasic rate = Button("Rate", main, "RATE US").AddComponent<OnClickURLBasic>();
-		rate.GooglePlayURL = "market://details?id=com.studio.racestuntfight";
-		rate.AmazonURL = "amzn://apps/android?p=com.studio.racestuntfight";
-		rate.DefaultURL = "https://www.studio.example/racestuntfight";
+		rate.GooglePlayURL = "market://details?id=com.studio.bikegame";
+		rate.AmazonURL = "amzn://apps/android?p=com.studio.bikegame";
+		rate.DefaultURL = "https://www.studio.example/bikegame";
 		Button("More Games", main, "MORE GAMES").AddComponent<DisableOnAmazon>();
 		Button("Remove Ads", main, "REMOVE ADS").AddComponent<OnClickBuyRemoveAds>();
 		Button("Hide Ads", main, "NO BANNER").AddComponent<HideAdsOnClick>();
@@ -154,7 +161,6 @@ public static class Scenes {
 		BikeManager bikeManager = Obj("Bike Manager").AddComponent<BikeManager>();
 		bikeManager.bikeScreens = new GameObject[3];
 		GameObject weaponScreen = Obj("Weapon Screen", ui);
-		GameObject levelParent = Obj("Level Screens", ui);
 		LevelManager levelManager = Obj("Level Manager").AddComponent<LevelManager>();
 		levelManager.totalLevels = 10;
 		levelManager.levelScreens = new GameObject[10];
@@ -177,6 +183,7 @@ public static class Scenes {
 			UILabel nameLabel = Label("Rider " + n + " Name", screen, "RIDER " + n);
 			GameObject pick = Button("Rider " + n + " Pick", screen, "PICK RIDER");
 			SelectBike selectBike = pick.AddComponent<SelectBike>();
+			CameraMessage(pick, "carselections");
 			selectBike.currentScreen = screen;
 			selectBike.riderStatsManager = stats;
 			if (n == 3) {
@@ -191,6 +198,7 @@ public static class Scenes {
 			SwitchMenus riderBack = Button("Rider " + n + " Back", screen, "BACK").AddComponent<SwitchMenus>();
 			riderBack.currentObject = screen;
 			riderBack.nextObject = main;
+			CameraMessage(riderBack.gameObject, "setmainmenu");
 
 			GameObject bikeScreen = Obj("Bike " + n + " Screen", ui);
 			bikeManager.bikeScreens[n - 1] = bikeScreen;
@@ -242,6 +250,7 @@ public static class Scenes {
 		buyWeapon.currentScreen = weaponScreen;
 		buyWeapon.hideObjectOnPurchased = Obj("Weapon Price Tag", weaponScreen);
 		weapons.pickWeaponButton = pickWeapon;
+		CameraMessage(pickWeapon, "levelselections");
 		weaponScreen.SetActive(false);
 
 		// Level 1 is open, the others are bought or won; level 10 is not bundled and is downloaded.
@@ -253,7 +262,7 @@ public static class Scenes {
 		loadButton.AddComponent<LoadSelectedLevel>();
 		loadingScreen.SetActive(false);
 		for (int n = 1; n <= 10; n++) {
-			GameObject screen = Obj("Level " + n + " Screen", levelParent);
+			GameObject screen = Obj("Level " + n + " Screen", ui);
 			levelManager.levelScreens[n - 1] = screen;
 			Label("Level " + n + " Best", screen, "").gameObject.AddComponent<LevelScoreLabel>();
 			Button("Level " + n + " Next", screen, ">").AddComponent<SelectNextLevel>().currentScreen = screen;
@@ -261,8 +270,9 @@ public static class Scenes {
 			Button("Level " + n + " Reselect", screen, "TRACK " + n).AddComponent<SelectLevel>().currentScreen = screen;
 			GameObject race = Button("Level " + n + " Race", screen, "RACE");
 			SwitchMenus toLoading = race.AddComponent<SwitchMenus>();
-			toLoading.currentObject = levelParent;
+			toLoading.currentObject = screen;
 			toLoading.nextObject = loadingScreen;
+			CameraMessage(race, "setLoading");
 			if (n > 1) {
 				OnClickBuyWithBucks buy = race.AddComponent<OnClickBuyWithBucks>();
 				buy.purchaseKey = "l" + n;
@@ -277,13 +287,17 @@ public static class Scenes {
 			setQuality.quality = quality;
 			setQuality.currentObject = options;
 			setQuality.nextObject = main;
+			CameraMessage(setQuality.gameObject, "setmainmenu");
 		}
 		GameObject fx = Button("FX", options, "");
 		fx.AddComponent<SetFX>().label = Get<UILabel>("FX Label");
 		Button("Music", options, "MUSIC").AddComponent<MusicButton>();
 		GameObject credits = Obj("Credits Panel", options);
 		Button("Credits", options, "CREDITS").AddComponent<SetInactiveOnEnableActiveOnClick>().gameObj = credits;
-		Button("Close Options", options, "BACK").AddComponent<DisableMenu>().currentObject = options;
+		SwitchMenus closeOptions = Button("Close Options", options, "BACK").AddComponent<SwitchMenus>();
+		closeOptions.currentObject = options;
+		closeOptions.nextObject = main;
+		CameraMessage(closeOptions.gameObject, "setmainmenu");
 		options.SetActive(false);
 
 		// The bonus bucks store opens over whichever screen is up and gives it back on closing.

@@ -42,6 +42,15 @@ public abstract class GameTest : IDisposable {
 		Play.Frames(1);
 	}
 
+	/// <summary>From the main menu through the first rider, its bike and the free weapon to the
+	/// saved level's screen, clicking what is on screen.</summary>
+	protected static void ToLevels() {
+		Play.Click("Play");
+		Play.Click("Rider 1 Pick");
+		Play.Click("Bike 1 Pick");
+		Play.Click("Pick Weapon");
+	}
+
 	/// <summary>A race after the tutorial and the countdown, with the player on the road.</summary>
 	protected ranking Race(int level = 1, bool rivals = false) {
 		Engine.Load("Level " + level);

@@ -23,6 +23,10 @@ public class MenuTests : GameTest {
 		Assert.False(Scenes.Get("Options Screen").activeSelf);
 		Scenes.Get("Menu Init").SendMessage("OnPressedHigh");
 		Assert.Equal(3, QualitySettings.GetQualityLevel());
+		Play.Click("Options");
+		Play.Click("Close Options");
+		Assert.True(Scenes.Get("Main Screen").activeSelf);
+		Assert.False(Scenes.Get("Options Screen").activeSelf);
 		NoScriptErrors();
 	}
 
@@ -167,22 +171,28 @@ public class MenuTests : GameTest {
 		Assert.True(Scenes.Get("Bat").activeSelf);
 		Assert.False(Scenes.Get("Fists").activeSelf);
 		Assert.True(Scenes.Get<Animation>("Bat").IsPlaying("bat-show"));
+		Play.Click("Next Weapon");
+		Play.Click("Next Weapon");
+		Assert.Equal(0, PlayerPrefs.GetInt("selectedWeapon"));
+		Play.Click("Next Weapon");
 		Assert.Equal("UNLOCK", Play.Text("Pick Weapon Label"));
 		Play.Click("Pick Weapon");
 		Assert.Equal("20 BONUS $", Play.Text("Pick Weapon Label"));
 		Play.Click("Pick Weapon");
 		Assert.True(Scenes.Get("Global Bucks Store").activeSelf);
+		Assert.False(Scenes.Get("Weapon Screen").activeSelf);
 		Play.Click("Close Store");
+		Assert.True(Scenes.Get("Weapon Screen").activeSelf);
 
+		// Leaving the screen cleared the confirmation, so buying takes two clicks again.
 		ACPrefsManager.SetBonusBucks(25);
+		Play.Click("Pick Weapon");
+		Assert.Equal(25, Bucks());
 		Play.Click("Pick Weapon");
 		Assert.Equal(5, Bucks());
 		Play.Click("Pick Weapon");
 		Assert.True(Scenes.Get("Level 1 Screen").activeSelf);
 		Assert.Equal(1, PlayerPrefs.GetInt("selectedWeapon"));
-		Play.Click("Next Weapon");
-		Play.Click("Next Weapon");
-		Assert.Equal(0, PlayerPrefs.GetInt("selectedWeapon"));
 		NoScriptErrors();
 	}
 
@@ -194,8 +204,8 @@ public class MenuTests : GameTest {
 		Menu();
 		Assert.Equal("CAREER SCORE:\\n4200", Play.Text("Career Score Label"));
 		Assert.Equal("12", Play.Text("Global Bucks Label"));
-		LevelManager.SelectLevel(1, Scenes.Get("Main Screen"));
-		Play.Frames(1);
+		ToLevels();
+		Assert.True(Scenes.Get("Level 1 Screen").activeSelf);
 		Play.Click("Level 1 Previous");
 		Assert.True(Scenes.Get("Level 10 Screen").activeSelf);
 		Play.Click("Level 10 Next");
@@ -208,7 +218,7 @@ public class MenuTests : GameTest {
 		Play.Click("Level 2 Race");
 		Play.Click("Level 2 Race");
 		Assert.True(ACPrefsManager.GetItemPurchased("l2"));
-		Assert.Equal("2", Play.Text("Global Bucks Label"));
+		Assert.Equal("12", Play.Text("Global Bucks Label"));
 		Assert.Equal("RACE", Play.Text("Level 2 Race Label"));
 		NoScriptErrors();
 	}
@@ -272,6 +282,7 @@ public class MenuTests : GameTest {
 
 		Assert.Equal(string.Empty, Scenes.Get<GUIText>("Loading Text").text);
 		Assert.False(Scenes.Get("Loading Spinner").activeSelf);
+		ToLevels();
 		Scenes.Get("Level 1 Race").SendMessage("OnClick");
 		Assert.True(Scenes.Get("Loading Spinner").activeSelf);
 		NoScriptErrors();

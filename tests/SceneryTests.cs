@@ -47,24 +47,29 @@ public class SceneryTests : GameTest {
 	}
 
 	[Fact]
-	public void TheMenuCameraFramesBikesAndLevelsAndTheFlyCamFollowsItsPath() {
+	public void TheMenuCameraFollowsTheMenuButtonsAndTheFlyCamFollowsItsPath() {
 		Menu();
 		carselection cam = Scenes.Get<carselection>("Main Camera");
-		cam.whichcar = 4;
-		Scenes.Get("Main Camera").SendMessage("carselections");
+		Play.Click("Play");
+		Play.Click("Rider 1 Pick");
 		Assert.Same(Scenes.Get("Bike Stand 1").transform, cam.target);
+		Play.Click("Bike 1 Back");
+		Play.Click("Rider 1 Back");
+		Assert.Same(Scenes.Get("Menu Stand").transform, cam.target);
+		ToLevels();
+		Assert.Same(Scenes.Get("Level Stand 1").transform, cam.target);
+		Play.Seconds(3f);
+		Vector3 stand = Scenes.Get("Level Stand 1").transform.position;
+		Assert.Equal(stand.z - 10f, cam.transform.position.z, 0);
+		Assert.Equal(1f, Vector3.Dot((stand - cam.transform.position).normalized, cam.transform.forward), 2);
+		cam.whichcar = 4;
+		cam.carselections();
 		Assert.Equal(1, cam.whichcar);
 		cam.whichlevel = 0;
 		cam.levelselections();
 		Assert.Same(Scenes.Get("Level Stand 2").transform, cam.target);
-		Play.Seconds(3f);
-		Vector3 stand = Scenes.Get("Level Stand 2").transform.position;
-		Assert.Equal(stand.z - 10f, cam.transform.position.z, 0);
-		Assert.Equal(1f, Vector3.Dot((stand - cam.transform.position).normalized, cam.transform.forward), 2);
-		cam.setLoading();
+		Scenes.Get("Level 1 Race").SendMessage("OnClick");
 		Assert.Same(Scenes.Get("Loading Stand").transform, cam.target);
-		cam.setmainmenu();
-		Assert.Same(Scenes.Get("Menu Stand").transform, cam.target);
 
 		Race();
 		Transform fly = Scenes.Get("Fly Camera").transform;

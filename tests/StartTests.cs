@@ -4,10 +4,10 @@ using Xunit;
 public class StartTests : GameTest {
 	[Fact]
 	public void StartUpInitialisesServicesOnTheFirstFrameAndEscapeQuits() {
-		PlayerPrefs.SetInt("Quality", 2);
+		PlayerPrefs.SetInt("Quality", 1);
 		Engine.Load("Main Menu");
 		Play.Frames(2);
-		Assert.Equal(3, QualitySettings.GetQualityLevel());
+		Assert.Equal(0, QualitySettings.GetQualityLevel());
 		Assert.True(Scenes.Get<ACIABAndroidEventListener>("Store Listeners").isBillingSupported);
 		Assert.True(EtceteraAndroid.askedForReview);
 		Assert.True(FlurryAndroid.sessionStarted);

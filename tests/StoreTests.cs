@@ -14,9 +14,11 @@ public class StoreTests : GameTest {
 
 	[Fact]
 	public void LoadingShowsTheFullScreenAdAndLoadsABundledLevel() {
-		Menu();
+		ACPrefsManager.SetItemPurchased("l4", true);
 		PlayerPrefs.SetInt("selectedLevel", 4);
-		Scenes.Get("Level 1 Race").SendMessage("OnClick");
+		Menu();
+		ToLevels();
+		Scenes.Get("Level 4 Race").SendMessage("OnClick");
 		Assert.Equal("LOADING...", Play.Text("Loading Label"));
 		Assert.Equal(1, AdMobAndroid.interstitialsShown);
 		Play.Frames(1);
@@ -25,11 +27,32 @@ public class StoreTests : GameTest {
 	}
 
 	[Fact]
+	public void TheBucksStoreHidesTheScreenOnShowAndGivesItBack() {
+		Menu();
+		string[] screens = { "Main Screen", "Rider 1 Screen", "Bike 1 Screen", "Weapon Screen", "Level 1 Screen" };
+		string[] onwards = { "Play", "Rider 1 Pick", "Bike 1 Pick", "Pick Weapon" };
+		for (int i = 0; i < screens.Length; i++) {
+			Play.Click("Global Get Bucks");
+			Assert.True(Scenes.Get("Global Bucks Store").activeSelf);
+			Assert.False(Scenes.Get(screens[i]).activeSelf);
+			Play.Click("Close Store");
+			Assert.True(Scenes.Get(screens[i]).activeSelf);
+			Assert.True(Scenes.Get("Global Get Bucks").activeSelf);
+			if (i < onwards.Length) {
+				Play.Click(onwards[i]);
+			}
+		}
+		NoScriptErrors();
+	}
+
+	[Fact]
 	public void ALevelPastTheBundledOnesIsDownloadedOrSaysItCant() {
 		ACPrefsManager.SetRemoveAds(true);
-		Menu();
+		ACPrefsManager.SetItemPurchased("l10", true);
 		PlayerPrefs.SetInt("selectedLevel", 10);
-		Scenes.Get("Level 1 Race").SendMessage("OnClick");
+		Menu();
+		ToLevels();
+		Scenes.Get("Level 10 Race").SendMessage("OnClick");
 		Assert.Equal(0, AdMobAndroid.interstitialsShown);
 		Assert.Equal("DOWNLOADING...", Play.Text("Loading Label"));
 		FramesUntil(() => Play.Text("Loading Label") != "DOWNLOADING...");
@@ -44,10 +67,13 @@ public class StoreTests : GameTest {
 		Play.Click("Buy 20bonusbucks");
 		Assert.Equal("20bonusbucks", GoogleIAB.lastPurchase);
 		Assert.Equal(0, ACPrefsManager.GetBonusBucks());
+		Play.Click("Close Store");
 		Play.Click("Remove Ads");
+		Assert.Equal("removeads", GoogleIAB.lastPurchase);
 		Assert.False(ACPrefsManager.GetRemoveFullAds());
 
 		GoogleIAB.payPurchases = true;
+		Play.Click("Global Get Bucks");
 		Play.Click("Buy 20bonusbucks");
 		Assert.Equal(20, ACPrefsManager.GetBonusBucks());
 		Play.Click("Buy 999bonusbucks");
@@ -72,6 +98,7 @@ public class StoreTests : GameTest {
 		AmazonIAP.payPurchases = true;
 		Play.Click("Buy 75bonusbucks");
 		Assert.Equal(75, ACPrefsManager.GetBonusBucks());
+		Play.Click("Close Store");
 		Play.Click("Remove Ads");
 		Assert.True(ACPrefsManager.GetRemoveFullAds());
 		NoScriptErrors();
@@ -80,7 +107,7 @@ public class StoreTests : GameTest {
 	[Fact]
 	public void WithoutBillingSupportNothingIsBought() {
 		Engine.Load("Main Menu");
-		Scenes.Get("Buy 20bonusbucks").SendMessage("OnClick");
+		Scenes.Get("Remove Ads").SendMessage("OnClick");
 		Assert.Null(GoogleIAB.lastPurchase);
 		Assert.False(Scenes.Get<ACIABAndroidEventListener>("Store Listeners").isBillingSupported);
 	}
@@ -110,8 +137,6 @@ public class StoreTests : GameTest {
 		Play.AnswerAlert();
 		Play.Click("Options");
 		Play.Click("Close Options");
-		Scenes.Get("Main Screen").SetActive(false);
-		Scenes.Get("Main Screen").SetActive(true);
 		Assert.Null(EtceteraAndroid.alertTitle);
 		Play.Click("Main Help");
 		Assert.Equal("Welcome", EtceteraAndroid.alertTitle);
@@ -128,10 +153,10 @@ public class StoreTests : GameTest {
 		Play.Click("Website");
 		Assert.Equal("https://www.studio.example/", Application.openedURL);
 		Scenes.Get("Rate").SendMessage("OnPress", true);
-		Assert.Equal("market://details?id=com.studio.racestuntfight", Application.openedURL);
+		Assert.Equal("market://details?id=com.studio.bikegame", Application.openedURL);
 		Globals.isAmazonVersion = true;
 		Scenes.Get("Rate").SendMessage("OnPress", true);
-		Assert.Equal("amzn://apps/android?p=com.studio.racestuntfight", Application.openedURL);
+		Assert.Equal("amzn://apps/android?p=com.studio.bikegame", Application.openedURL);
 		Play.Click("Quit");
 		Assert.True(Application.quitRequested);
 		Application.platform = RuntimePlatform.IPhonePlayer;
@@ -167,7 +192,7 @@ public class StoreTests : GameTest {
 			context.Response.OutputStream.Write(png, 0, png.Length);
 			context.Response.Close();
 		});
-		social.StartCoroutine(social.SetFacebookProfilePhoto("http://127.0.0.1:" + port + "/photo.png"));
+		social.gameObject.SendMessage("SetFacebookProfilePhoto", "http://127.0.0.1:" + port + "/photo.png");
 		FramesUntil(() => social.m_guiTexture.texture != null);
 		server.Stop();
 		Assert.Equal(64, social.m_guiTexture.texture.width);

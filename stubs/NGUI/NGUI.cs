@@ -1,6 +1,6 @@
-// Stand-in for the NGUI user-interface package: the widgets that the scripts use, holding only the
-// members they read and write. Nothing is drawn; NGUI's OnClick/OnPress reach scripts through
-// GameObject.SendMessage, which is how the host clicks.
+// Stand-in for the NGUI user-interface package: the widgets that the scripts use and the button
+// message that menu buttons send, holding only the members they read and write. Nothing is drawn;
+// NGUI's OnClick/OnPress reach scripts through GameObject.SendMessage, which is how the host clicks.
 using UnityEngine;
 
 public class UILabel : MonoBehaviour {
@@ -25,4 +25,14 @@ public class UIAnchor : MonoBehaviour {
 }
 
 public class UICamera : MonoBehaviour {
+}
+
+/// <summary>Sends functionName to target when the button is clicked.</summary>
+public class UIButtonMessage : MonoBehaviour {
+	public GameObject target;
+	public string functionName;
+
+	void OnClick() {
+		target.SendMessage(functionName);
+	}
 }

@@ -35,6 +35,7 @@ namespace UnityEngine
 			Debug.log.Clear();
 			Debug.exceptions.Clear();
 			Random.state = new System.Random(7);
+			QualitySettings.SetQualityLevel(3);
 			AudioListener.pause = false;
 			Handheld.vibrations = 0;
 			pendingLevel = null;

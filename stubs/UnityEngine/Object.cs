@@ -146,11 +146,15 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 
-		/// <summary>Calls the named method, public or private, on every script of this object.</summary>
+		/// <summary>Calls the named method, public or private, on every script of an active object;
+		/// a method that returns an IEnumerator runs as a coroutine of its script.</summary>
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value) {
+			if (!activeInHierarchy) return;
 			foreach (Component c in components.ToArray()) {
-				if (!c.destroyed) Scene.Call(c, methodName, value);
+				if (c.destroyed) continue;
+				IEnumerator routine = Scene.Call(c, methodName, value) as IEnumerator;
+				if (routine != null && c is MonoBehaviour) ((MonoBehaviour)c).StartCoroutine(routine);
 			}
 		}
 
