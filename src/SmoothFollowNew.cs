@@ -65,7 +65,10 @@ public class SmoothFollowNew : MonoBehaviour
 		target = instantiatedCar.transform;
 		isTargetRagdolling = false;
 
-		instantiatedCar.GetComponentInChildren<Car>().SetRespawned();
+		Car car = instantiatedCar.GetComponentInChildren<Car>();
+		if (car) {
+			car.SetRespawned();
+		}
 		instantiatedCar.GetComponentInChildren<ACAttack>().SetRespawned();
 
 		return instantiatedCar;

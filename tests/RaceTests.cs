@@ -368,6 +368,30 @@ public class RaceTests : GameTest {
 	}
 
 	[Fact]
+	public void AKnockedDownChopperRiderComesBackOnANewChopper() {
+		PlayerPrefs.SetInt("selectedRider", 2);
+		PlayerPrefs.SetInt("FXEnabled", 1);
+		ranking rank = Race();
+		GameObject old = Player();
+		Input.SetAxis("Vertical", 1f);
+		Assert.True(RaceUntil(() => { Input.SetAxis("Horizontal", Input.acceleration.x); return rank.lastWaypoint != null; }, 10f));
+		ACAttack attack = old.GetComponentInChildren<ACAttack>();
+		for (int i = 0; i < 3; i++) attack.OnHit();
+		Assert.Null(Player());
+		GameObject riderRagdoll = Scenes.Get<SmoothFollowNew>("Main Camera").targetLook.gameObject;
+		GameObject bikeRagdoll = GameObject.Find("Chopper Bike Ragdoll(Clone)");
+		Assert.NotNull(bikeRagdoll);
+		Play.Seconds(3.1f);
+		GameObject player = Player();
+		Assert.Equal("Chopper(Clone)", player.name);
+		Assert.Equal(rank.lastWaypoint.position.x, player.transform.position.x, 2);
+		Assert.Equal(rank.lastWaypoint.position.z, player.transform.position.z, 2);
+		Assert.NotNull(GameObject.Find("respawnEffect(Clone)"));
+		Assert.True(riderRagdoll == null && bikeRagdoll == null && old == null);
+		NoScriptErrors();
+	}
+
+	[Fact]
 	public void AHazardBelowItsSpeedIsPassedSafely() {
 		Race();
 		Play.Touch("Brake Button", true);
