@@ -579,7 +579,7 @@ public static class Scenes {
 
 		Racer("Racer 1", OnTrack(-4, trackRadius + 4), waypoints);
 		Racer("Racer 2", OnTrack(-4, trackRadius - 4), waypoints);
-		ACComputerControl parked = Racer("Parked Car", OnTrack(14, trackRadius - 8), waypoints);
+		ACComputerControl parked = Racer("Parked Car", OnTrack(14, trackRadius - 20), waypoints);
 		parked.isCar = true;
 		parked.canTargetPlayer = false;
 		parked.catchUp = false;

@@ -721,11 +721,12 @@ public class ACAttack : MonoBehaviour {
 			}
 			
 			
-			// Once this reaches zero, every later frame with a target in range calls OnInstaKill
-			// and awards points.
+			// Once this reaches zero, the first frame with a target in range calls OnInstaKill
+			// and awards points, once a swing.
 			nextWeaponAttackMoment -= Time.deltaTime;
 			//Check, if enemy there then kill them!!
 			if ((nextWeaponAttackMoment <= 0) && (targetDistance < targetMaxDistance)){
+				nextWeaponAttackMoment = float.PositiveInfinity;
 				ACEnemy targetSCript = target.GetComponentInChildren<ACEnemy>();
 				targetSCript.OnInstaKill();
 				if (targetSCript.HasCrashed())

@@ -31,9 +31,8 @@ public class ACComputerCheckpoints : MonoBehaviour {
 		}
 		
 		
-		// Both tests must hold, so with waypointLength at 20 a lap ends only on the 21st counted
-		// checkpoint.
-		if(checkpoints >= waypointLength && checkpoints > 20)
+		// A lap ends on its waypointLength-th counted checkpoint.
+		if(checkpoints >= waypointLength)
 		{
 			checkpoints = 0;
 			lap++;

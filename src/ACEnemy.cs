@@ -91,6 +91,7 @@ public class ACEnemy : MonoBehaviour
 			m_CrashSound.Play();
 			
 			curCrashTime = 0;
+			actualCrashTime = crashTime;
 		}
 	}
 	

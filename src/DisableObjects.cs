@@ -4,6 +4,7 @@ public class DisableObjects : MonoBehaviour
 {
 	public GameObject theObject;
 	private Renderer[] renders;
+	private int inside;
 	
 	void Start()
 	{
@@ -20,10 +21,11 @@ public class DisableObjects : MonoBehaviour
 	
 	/// <summary>
 	/// Hides every renderer under theObject while anything is inside this trigger, and shows them
-	/// again on exit.
+	/// again once the last one leaves.
 	/// </summary>
 	void OnTriggerEnter()
 	{
+		inside++;
 		foreach (Renderer render in renders) {
 			render.enabled = false;
 		}
@@ -31,6 +33,10 @@ public class DisableObjects : MonoBehaviour
 	
 	void OnTriggerExit()
 	{
+		inside--;
+		if (inside > 0) {
+			return;
+		}
 		foreach (Renderer render in renders) {
 			render.enabled = true;
 		}

@@ -34,6 +34,12 @@ public class LoadSelectedLevel : MonoBehaviour {
 	public void OnDisable() {
 		isRunning = false;
 		
+		// The loaded level keeps its objects; the bundle is released so that it can load again.
+		if (levelBundle != null) {
+			levelBundle.Unload(false);
+			levelBundle = null;
+		}
+		
 		if (!ACPrefsManager.GetRemoveFullAds()) {
 			Globals.hideAds();
 		}
@@ -96,6 +102,7 @@ public class LoadSelectedLevel : MonoBehaviour {
 
 		// Load and retrieve the AssetBundle
 		levelBundle = www.assetBundle;
+		www.Dispose();
 		label.text = "LOADING...";
 	}
 }

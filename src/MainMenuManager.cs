@@ -3,12 +3,14 @@ using UnityEngine;
 public class MainMenuManager : MonoBehaviour {
     int i;
     /// <summary>
-    /// Read once when the component is created.
+    /// Read once in Start.
     /// </summary>
-    string[] names = QualitySettings.names;
+    string[] names;
 	
 	
-    void Start () {}
+    void Start () {
+		names = QualitySettings.names;
+	}
 
     void OnPressedStart (){}
 
@@ -68,7 +70,7 @@ public class MainMenuManager : MonoBehaviour {
 		// Reuses field i, overwriting the level set by the quality handlers. Both logs run every
 		// frame.
 		for(i=0;i<names.Length;i+=1){
-			Debug.Log("Available Quality Options Are "+i);
+			Debug.Log("Available Quality Options Are "+names[i]);
 		}
 	
 	}

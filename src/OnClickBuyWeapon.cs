@@ -35,7 +35,7 @@ public class OnClickBuyWeapon : MonoBehaviour
 		// bought.
 		purchased = Globals.isPaidVersion || PlayerPrefs.GetInt("selectedWeapon",0) == 0 || ACPrefsManager.GetItemPurchased(purchaseKey);
 		if (hideObjectOnPurchased != null) {
-			hideObjectOnPurchased.SetActive(false);
+			hideObjectOnPurchased.SetActive(!purchased);
 		}
 	}
 	

@@ -30,23 +30,23 @@ public class SmoothFollowNew : MonoBehaviour
 	public void Start() {
 		rankingScript = (ranking) FindObjectOfType(typeof(ranking));
 		spawn = GameObject.FindWithTag("Respawn");
-		if (spawn != null) {
-			if (debugMode == true) {
-				carspawnPrefab = playerBikes[bikeIndex];
-			} else {
-				foreach (GameObject playerBike in playerBikes) {
-					RiderBikeSelector script = playerBike.GetComponent<RiderBikeSelector>() as RiderBikeSelector;
-					if (script != null && script.IsSelectedModel()) {
-						carspawnPrefab = playerBike;
-						break;
-					}
+		if (debugMode == true) {
+			carspawnPrefab = playerBikes[bikeIndex];
+		} else {
+			foreach (GameObject playerBike in playerBikes) {
+				RiderBikeSelector script = playerBike.GetComponent<RiderBikeSelector>() as RiderBikeSelector;
+				if (script != null && script.IsSelectedModel()) {
+					carspawnPrefab = playerBike;
+					break;
 				}
 			}
+		}
 
-			if (carspawnPrefab == null) {
-				carspawnPrefab = playerBikes[0];
-			}
+		if (carspawnPrefab == null) {
+			carspawnPrefab = playerBikes[0];
+		}
 
+		if (spawn != null) {
 			instantiatedCar = Instantiate(carspawnPrefab, spawn.transform.position, spawn.transform.rotation) as GameObject;
 			// Every bike prefab must carry RiderBikeSelector and ACPlayer components.
 			instantiatedCar.GetComponent<RiderBikeSelector>().SetTextures(instantiatedCar.GetComponent<ACPlayer>() as ACPlayer);
@@ -56,7 +56,7 @@ public class SmoothFollowNew : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reuses the prefab chosen in Start, so Start must have run with a Respawn object present.
+	/// Reuses the prefab chosen in Start.
 	/// </summary>
 	public GameObject RespawnPlayer(Transform destination) {
 		instantiatedCar = Instantiate(carspawnPrefab, destination.position, destination.rotation) as GameObject;

@@ -188,6 +188,7 @@ public class pauseMenu : MonoBehaviour
 					gameOverlayObject.pauseButtons.rightButton.gameObject.AddComponent<LoadSelectedLevel>();
 				}
 			}
+			loadLevel = -1;
 		}
 	}
 

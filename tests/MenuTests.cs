@@ -167,6 +167,7 @@ public class MenuTests : GameTest {
 		Play.Click("Bike 1 Pick");
 		Assert.True(Scenes.Get("Fists").activeSelf);
 		Assert.Equal("RACE", Play.Text("Pick Weapon Label"));
+		Assert.False(Scenes.Get("Weapon Price Tag").activeSelf);
 		Play.Click("Next Weapon");
 		Assert.True(Scenes.Get("Bat").activeSelf);
 		Assert.False(Scenes.Get("Fists").activeSelf);
@@ -176,6 +177,7 @@ public class MenuTests : GameTest {
 		Assert.Equal(0, PlayerPrefs.GetInt("selectedWeapon"));
 		Play.Click("Next Weapon");
 		Assert.Equal("UNLOCK", Play.Text("Pick Weapon Label"));
+		Assert.True(Scenes.Get("Weapon Price Tag").activeSelf);
 		Play.Click("Pick Weapon");
 		Assert.Equal("20 BONUS $", Play.Text("Pick Weapon Label"));
 		Play.Click("Pick Weapon");

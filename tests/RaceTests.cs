@@ -73,6 +73,19 @@ public class RaceTests : GameTest {
 	}
 
 	[Fact]
+	public void TheChosenBikeSpawnsOnceARespawnPointAppearsLate() {
+		PlayerPrefs.SetInt("selectedRider", 2);
+		Engine.Load("Level 1");
+		Scenes.Get("Respawn").SetActive(false);
+		Play.Frames(1);
+		Assert.Null(Player());
+		Scenes.Get("Respawn").SetActive(true);
+		Play.Frames(1);
+		Assert.Equal("Chopper(Clone)", Player().name);
+		NoScriptErrors();
+	}
+
+	[Fact]
 	public void GasBrakeAndTiltDriveTheCarOnTheRoadOnly() {
 		ranking rank = Race();
 		Play.Seconds(2f);
@@ -217,6 +230,7 @@ public class RaceTests : GameTest {
 		racer.GetComponent<ACComputerControl>().enabled = false;
 		racer.transform.position = Player().transform.position + Player().transform.right * 1.5f;
 		Player().GetComponent<ACPlayer>().rightEnemy = racer;
+		int score = rank.playerScore;
 		Play.Touch("Attack Button", true);
 		Play.Frames(1);
 		Assert.True(attack.InBonusMode());
@@ -226,6 +240,7 @@ public class RaceTests : GameTest {
 			Play.Frames(1);
 		}
 		Assert.True(racer.GetComponentInChildren<ACEnemy>().HasCrashed());
+		Assert.Equal(score + 50, rank.playerScore);
 		NoScriptErrors();
 	}
 
@@ -296,6 +311,26 @@ public class RaceTests : GameTest {
 		RaceUntil(() => false, 2.6f);
 		Assert.False(enemy.HasCrashed());
 		Assert.Equal(respawns - 1, enemy.respawnCount);
+		NoScriptErrors();
+	}
+
+	[Fact]
+	public void AToppledRacerStaysDownForItsCrashTime() {
+		Race(1, true);
+		foreach (string name in new string[] { "Racer 1", "Racer 2", "Parked Car" }) Racer(name).canTargetPlayer = false;
+		Play.Seconds(1f);
+		ACEnemy rider = Scenes.Get<ACEnemy>("Racer 1 Rider");
+		Transform racer = Racer("Racer 1").transform;
+		Racer("Racer 1").enabled = false;
+		Quaternion upright = racer.rotation;
+		racer.rotation = upright * Quaternion.Euler(0, 0, 90);
+		Play.Frames(1);
+		Assert.True(rider.HasCrashed());
+		racer.rotation = upright;
+		Play.Seconds(1f);
+		Assert.True(rider.HasCrashed());
+		Play.Seconds(4.1f);
+		Assert.False(rider.HasCrashed());
 		NoScriptErrors();
 	}
 

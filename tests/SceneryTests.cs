@@ -101,6 +101,13 @@ public class SceneryTests : GameTest {
 		foreach (string name in new string[] { "Racer 1", "Racer 2", "Parked Car" }) Scenes.Get<ACComputerControl>(name).canTargetPlayer = false;
 		GameObject cube = Scenes.Get("Cube1");
 		Assert.True(RaceUntil(() => cube.name == "Cube2", 40f));
+
+		// With the track's cube, 19 more make the lap's 20, so the next lap counts "Cube2" cubes.
+		ACComputerCheckpoints counter = Scenes.Get<ACComputerCheckpoints>("Racer 1");
+		for (int i = 0; i < 19; i++) counter.OnTriggerEnter(new GameObject("Cube1").AddComponent<BoxCollider>());
+		GameObject next = new GameObject("Cube2");
+		counter.OnTriggerEnter(next.AddComponent<BoxCollider>());
+		Assert.Equal("Cube3", next.name);
 		NoScriptErrors();
 	}
 

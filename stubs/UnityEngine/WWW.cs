@@ -7,7 +7,9 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class AssetBundle : Object {}
+	public class AssetBundle : Object {
+		public void Unload(bool unloadAllLoadedObjects) {}
+	}
 
 	public class WWWForm
 	{
@@ -45,6 +47,7 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return task.IsCompleted; } }
+		public void Dispose() {}
 		void Wait() { task.Wait(); }
 		public string error { get { Wait(); return error_; } }
 		public string text { get { Wait(); return text_; } }
