@@ -96,10 +96,10 @@ public class ACAttack : MonoBehaviour {
 	private bool m_bIsAttackingRight;
 	private bool m_bIsAttackingLeft;
 	private bool m_bIsTricking;
-	private float m_bTrickLength;
-	private float m_bTrickLoopStartTime;
-	private float m_bTrickLoopLength;
-	private float m_bTrickCurrentTime;
+	private float m_fTrickLength;
+	private float m_fTrickLoopStartTime;
+	private float m_fTrickLoopLength;
+	private float m_fTrickCurrentTime;
 	private ranking m_Ranking;
 
 	private Rigidbody m_RigidBody;
@@ -232,7 +232,7 @@ public class ACAttack : MonoBehaviour {
 		return (!needTouchGround) && inAir;
 	}
 
-	public bool IsInvicible() {
+	public bool IsInvincible() {
 		return invincibleTimer > 0 || invincible;
 	}
 
@@ -541,7 +541,7 @@ public class ACAttack : MonoBehaviour {
 				float rightDistance = float.PositiveInfinity;
 				GameObject target = null;
 				float targetDistance = 0;
-				bool isLeft = false;
+				bool targetIsRight = false;
 				
 				if (plrScript.leftEnemy)
 					leftDistance = (plrScript.leftEnemy.transform.position - transform.position).sqrMagnitude;
@@ -553,18 +553,18 @@ public class ACAttack : MonoBehaviour {
 				if (leftDistance < rightDistance){
 					target = plrScript.leftEnemy;
 					targetDistance = leftDistance;
-					isLeft = false;
+					targetIsRight = false;
 				}else{
 					target = plrScript.rightEnemy;
 					targetDistance = rightDistance;
-					isLeft = true;
+					targetIsRight = true;
 				}	
 				
 				bool punching = false;
 
 				// A weapon swing needs a selected weapon (1-based), non-empty animation arrays and
 				// a running bonus timer. Otherwise a plain kick or punch is used.
-				if (isLeft && (
+				if (targetIsRight && (
 					(rightWeaponAnimations == null || rightWeaponAnimations.Length <= 0) ||
 					(AllStatsManager.GetSelectedWeapon() <= 0) ||
 					(bonusBarTimer <= 0)
@@ -572,7 +572,7 @@ public class ACAttack : MonoBehaviour {
 				){
 					punching = true;
 					animation.CrossFade("kick-right");
-				}else if (!isLeft && (
+				}else if (!targetIsRight && (
 				          (leftWeaponAnimations == null || leftWeaponAnimations.Length <= 0) ||
 						 (AllStatsManager.GetSelectedWeapon() <= 0) ||
 						 (bonusBarTimer <= 0)
@@ -581,7 +581,7 @@ public class ACAttack : MonoBehaviour {
 					punching = true;
 					animation.CrossFade("punch-left");
 				}else{
-					if (isLeft){
+					if (targetIsRight){
 						// The selected weapon is 1-based. An index beyond the array falls back to
 						// the first weapon.
 						int wpn = AllStatsManager.GetSelectedWeapon() - 1;
@@ -631,17 +631,17 @@ public class ACAttack : MonoBehaviour {
 				//Check, if enemy there then punch!!
 				
 				if (punching && (targetDistance < targetMaxDistance)){
-					ACEnemy targetSCript = target.GetComponentInChildren<ACEnemy>();
-					targetSCript.OnHit();
+					ACEnemy targetScript = target.GetComponentInChildren<ACEnemy>();
+					targetScript.OnHit();
 					
 					
-					if (isLeft){
+					if (targetIsRight){
 						m_AudioSource.clip = m_KickClip;
 					}else{
 						m_AudioSource.clip = m_PunchClip;
 					}
 					m_AudioSource.Play();
-					if (targetSCript.HasCrashed())
+					if (targetScript.HasCrashed())
 						AwardPoints(m_CrashScore);
 					else
 						AwardPoints(m_AttackScore);
@@ -684,38 +684,38 @@ public class ACAttack : MonoBehaviour {
 			if (targetIsRight){
 				if (!isAttackingWithWeaponRight) {
 					int wpn = AllStatsManager.GetSelectedWeapon();
-					float oldTime = weaponAnim[weaponAnim.clip.name].time;
-					float oldTime2 = animation[weaponAnimName].time;
+					float oldWeaponTime = weaponAnim[weaponAnim.clip.name].time;
+					float oldRiderTime = animation[weaponAnimName].time;
 					weaponAnim.Stop();
 					int wpnAnimUsed = wpn - 1;
 					if (wpnAnimUsed >= rightWeaponAnimations.Length)
 						wpnAnimUsed = 0;
 					weaponAnim = rightWeaponAnimations[wpnAnimUsed];
-					weaponAnim[weaponAnim.clip.name].time = oldTime;
+					weaponAnim[weaponAnim.clip.name].time = oldWeaponTime;
 					weaponAnim.Play();
 					
 					UpdateWeaponAnims();
 					weaponAnimName = rightWeaponRiderAnimations[wpnAnimUsed];
 					animation.CrossFade(weaponAnimName);
-					animation[weaponAnimName].time = oldTime2;
+					animation[weaponAnimName].time = oldRiderTime;
 					isAttackingWithWeaponRight = true;
 				}
 			}else{
 				if (isAttackingWithWeaponRight) {
 					int wpn = AllStatsManager.GetSelectedWeapon();
-					float oldTime = weaponAnim[weaponAnim.clip.name].time;
-					float oldTime2 = animation[weaponAnimName].time;
+					float oldWeaponTime = weaponAnim[weaponAnim.clip.name].time;
+					float oldRiderTime = animation[weaponAnimName].time;
 					weaponAnim.Stop();
 					int wpnAnimUsed = wpn - 1;
 					if (wpnAnimUsed >= leftWeaponAnimations.Length)
 						wpnAnimUsed = 0;
 					weaponAnim = leftWeaponAnimations[wpnAnimUsed];
-					weaponAnim[weaponAnim.clip.name].time = oldTime;
+					weaponAnim[weaponAnim.clip.name].time = oldWeaponTime;
 					weaponAnim.Play();
 					UpdateWeaponAnims();
 					weaponAnimName = leftWeaponRiderAnimations[wpnAnimUsed];
 					animation.CrossFade(weaponAnimName);
-					animation[weaponAnimName].time = oldTime2;
+					animation[weaponAnimName].time = oldRiderTime;
 					isAttackingWithWeaponRight = false;
 				}
 			}
@@ -727,9 +727,9 @@ public class ACAttack : MonoBehaviour {
 			//Check, if enemy there then kill them!!
 			if ((nextWeaponAttackMoment <= 0) && (targetDistance < targetMaxDistance)){
 				nextWeaponAttackMoment = float.PositiveInfinity;
-				ACEnemy targetSCript = target.GetComponentInChildren<ACEnemy>();
-				targetSCript.OnInstaKill();
-				if (targetSCript.HasCrashed())
+				ACEnemy targetScript = target.GetComponentInChildren<ACEnemy>();
+				targetScript.OnInstaKill();
+				if (targetScript.HasCrashed())
 					AwardPoints(m_CrashScore);
 				else
 					AwardPoints(m_AttackScore);
@@ -826,121 +826,121 @@ public class ACAttack : MonoBehaviour {
 				// WrapMode.Once stops the clip from looping by itself, so only the speed flips
 				// below decide the loop.
 				animation[trickAnim].wrapMode = WrapMode.Once;
-				m_bTrickCurrentTime = 0;
+				m_fTrickCurrentTime = 0;
 				animation.CrossFade(trickAnim);
 				
-				m_bTrickLength = animation[trickAnim].length;
+				m_fTrickLength = animation[trickAnim].length;
 
 				//If it is not playing, we want to find out the start and loop time of that animation.
 				switch (animation[trickAnim].name ){
 				case "wheelie":
-					m_bTrickLoopStartTime = wheelieLoopStartTime;
-					m_bTrickLoopLength = wheelieTime;
+					m_fTrickLoopStartTime = wheelieLoopStartTime;
+					m_fTrickLoopLength = wheelieTime;
 					break;
 				case "drift":
-					m_bTrickLoopStartTime = driftLoopStartTime;
-					m_bTrickLoopLength = driftTime;
+					m_fTrickLoopStartTime = driftLoopStartTime;
+					m_fTrickLoopLength = driftTime;
 					break;
 				case "ride":
-					m_bTrickLoopStartTime = rideLoopStartTime;
-					m_bTrickLoopLength = rideTime;
+					m_fTrickLoopStartTime = rideLoopStartTime;
+					m_fTrickLoopLength = rideTime;
 					break;
 					
 				case "ski":
-					m_bTrickLoopStartTime = skiLoopStartTime;
-					m_bTrickLoopLength = skiTime;
+					m_fTrickLoopStartTime = skiLoopStartTime;
+					m_fTrickLoopLength = skiTime;
 					break;
 					
 				case "highchair":
-					m_bTrickLoopStartTime = highchairLoopStartTime;
-					m_bTrickLoopLength = highchairTime;
+					m_fTrickLoopStartTime = highchairLoopStartTime;
+					m_fTrickLoopLength = highchairTime;
 					break;
 				case "flamingo":
-					m_bTrickLoopStartTime = flamingoLoopStartTime;
-					m_bTrickLoopLength = flamingoTime;
+					m_fTrickLoopStartTime = flamingoLoopStartTime;
+					m_fTrickLoopLength = flamingoTime;
 					break;
 				case "spreader":
-					m_bTrickLoopStartTime = spreaderLoopStartTime;
-					m_bTrickLoopLength = spreaderTime;
+					m_fTrickLoopStartTime = spreaderLoopStartTime;
+					m_fTrickLoopLength = spreaderTime;
 					break;
 				case "highchair-endo":
-					m_bTrickLoopStartTime = highchairendoLoopStartTime;
-					m_bTrickLoopLength = highchairendoTime;
+					m_fTrickLoopStartTime = highchairendoLoopStartTime;
+					m_fTrickLoopLength = highchairendoTime;
 					break;
 				case "end180burn":
-					m_bTrickLoopStartTime = end180burnLoopStartTime;
-					m_bTrickLoopLength = end180burnTime;
+					m_fTrickLoopStartTime = end180burnLoopStartTime;
+					m_fTrickLoopLength = end180burnTime;
 					break;
 					
 				case "50/50":
-					m_bTrickLoopStartTime = s5050LoopStartTime;
-					m_bTrickLoopLength = s5050Time;
+					m_fTrickLoopStartTime = s5050LoopStartTime;
+					m_fTrickLoopLength = s5050Time;
 					break;
 				case "no hand standup":
-					m_bTrickLoopStartTime = nostandupwheelieLoopStartTime;
-					m_bTrickLoopLength = nostandupwheelieTime;
+					m_fTrickLoopStartTime = nostandupwheelieLoopStartTime;
+					m_fTrickLoopLength = nostandupwheelieTime;
 					break;
 				case "no hand sitdown wheelie":
-					m_bTrickLoopStartTime = nositdownwheelieLoopStartTime;
-					m_bTrickLoopLength = nositdownwheelieTime;
+					m_fTrickLoopStartTime = nositdownwheelieLoopStartTime;
+					m_fTrickLoopLength = nositdownwheelieTime;
 					break;
 					
 				case "tankstand":
-					m_bTrickLoopStartTime = tankstandLoopStartTime;
-					m_bTrickLoopLength = tankstandTime;
+					m_fTrickLoopStartTime = tankstandLoopStartTime;
+					m_fTrickLoopLength = tankstandTime;
 					break;
 				case "ape hanger":
-					m_bTrickLoopStartTime = apehangerLoopStartTime;
-					m_bTrickLoopLength = apehangerTime;
+					m_fTrickLoopStartTime = apehangerLoopStartTime;
+					m_fTrickLoopLength = apehangerTime;
 					break;
 				case "switchback":
-					m_bTrickLoopStartTime = switchbackLoopStartTime;
-					m_bTrickLoopLength = switchbackTime;
+					m_fTrickLoopStartTime = switchbackLoopStartTime;
+					m_fTrickLoopLength = switchbackTime;
 					break;
 					
 				case "stoppie 180":
-					m_bTrickLoopStartTime = stoppie180LoopStartTime;
-					m_bTrickLoopLength = stoppie180Time;
+					m_fTrickLoopStartTime = stoppie180LoopStartTime;
+					m_fTrickLoopLength = stoppie180Time;
 					break;
 				case "180 drift":
-					m_bTrickLoopStartTime = drift180LoopStartTime;
-					m_bTrickLoopLength = drift180Time;
+					m_fTrickLoopStartTime = drift180LoopStartTime;
+					m_fTrickLoopLength = drift180Time;
 					break;
 				default:
-					m_bTrickLoopStartTime = 0.01f;
-					m_bTrickLoopLength = 0.05f;
+					m_fTrickLoopStartTime = 0.01f;
+					m_fTrickLoopLength = 0.05f;
 					break;
 				}
 				
 				// Fit the loop window inside the clip. With length 2.0, loop start 1.8 and loop
 				// length 0.5, the start moves to 1.5 so the window ends at 2.0.
-				if (m_bTrickLoopLength > m_bTrickLength)
-					m_bTrickLoopLength = m_bTrickLength;
+				if (m_fTrickLoopLength > m_fTrickLength)
+					m_fTrickLoopLength = m_fTrickLength;
 				
-				if (m_bTrickLoopStartTime + m_bTrickLoopLength > m_bTrickLength)
-					m_bTrickLoopStartTime = m_bTrickLength - m_bTrickLoopLength;
+				if (m_fTrickLoopStartTime + m_fTrickLoopLength > m_fTrickLength)
+					m_fTrickLoopStartTime = m_fTrickLength - m_fTrickLoopLength;
 			
 			} else {
 				
 				// The trick loop is driven by hand: the time advances by the clip speed, which is
 				// only ever +1 or -1 here, and is clamped to the clip length.
-				m_bTrickCurrentTime = Mathf.Clamp(
-					m_bTrickCurrentTime + animation[trickAnim].speed * Time.deltaTime, 0, m_bTrickLength);
+				m_fTrickCurrentTime = Mathf.Clamp(
+					m_fTrickCurrentTime + animation[trickAnim].speed * Time.deltaTime, 0, m_fTrickLength);
 			
 			
 				// Playing backwards, bounce forward again at the loop start. Together with the
 				// check below, this ping-pongs between loopStart and loopStart + loopLength for as
 				// long as the trick is held.
 				if (animation[trickAnim].speed == -1) {
-					if (m_bTrickCurrentTime <= m_bTrickLoopStartTime) {
-						m_bTrickCurrentTime = m_bTrickLoopStartTime;
+					if (m_fTrickCurrentTime <= m_fTrickLoopStartTime) {
+						m_fTrickCurrentTime = m_fTrickLoopStartTime;
 						animation[trickAnim].speed = 1;
 					}
 				} else if (animation[trickAnim].speed == 1) {
 					// Playing forwards, reverse at the loop end. With loop start 0.5 and loop
 					// length 0.3, the pose swings between 0.5 s and 0.8 s.
-					if (m_bTrickCurrentTime >= m_bTrickLoopStartTime + m_bTrickLoopLength){
-						m_bTrickCurrentTime = m_bTrickLoopStartTime + m_bTrickLoopLength;
+					if (m_fTrickCurrentTime >= m_fTrickLoopStartTime + m_fTrickLoopLength){
+						m_fTrickCurrentTime = m_fTrickLoopStartTime + m_fTrickLoopLength;
 						animation[trickAnim].speed = -1;
 					}
 				}

@@ -143,7 +143,7 @@ public class Car : VehicleControl {
 		ACItemInvincibleTrigger acItemInvincibleTrigger = other.GetComponentInChildren<ACItemInvincibleTrigger>();
 		// Ignored while already invincible, so the pickup is not used up and the timer is not
 		// restarted.
-		if (acItemInvincibleTrigger && !attack.IsInvicible()) {
+		if (acItemInvincibleTrigger && !attack.IsInvincible()) {
 			gameOverlayObject.ShowInvincibilityEffect();
 			gameOverlayObject.ShowInvincibilityVision();
 			

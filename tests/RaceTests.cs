@@ -364,7 +364,7 @@ public class RaceTests : GameTest {
 		Ahead("Invincible", 10f);
 		Assert.True(DriveInto("Invincible", 2f));
 		Play.Frames(2);
-		Assert.True(attack.IsInvicible());
+		Assert.True(attack.IsInvincible());
 		attack.OnHit();
 		Assert.Equal(1f, Scenes.Get<UISlider>("Health Bar").sliderValue);
 		Ahead("Extra Life", 10f);
@@ -373,7 +373,7 @@ public class RaceTests : GameTest {
 		Assert.Equal(4, rank.lives);
 		Assert.True(Scenes.Get("Life Icon 4").activeSelf);
 		Play.Seconds(5f);
-		Assert.False(attack.IsInvicible());
+		Assert.False(attack.IsInvincible());
 		NoScriptErrors();
 	}
 
