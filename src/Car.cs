@@ -338,8 +338,8 @@ public class Car : VehicleControl {
 		// Apply throttle force
 		ApplyThrottle(canDrive, localVelocity);
 		
-		Vector3 v3;
-		v3 = rigidbody.rotation.eulerAngles;
+		Vector3 euler;
+		euler = rigidbody.rotation.eulerAngles;
 		// Apply steering
 		if (canSteer)
 		{	
@@ -349,7 +349,7 @@ public class Car : VehicleControl {
 			// per second.
 			yaw += (Mathf.Clamp(steer + counterSteer, -1f, 1f)) * rotateSpeed * Time.deltaTime * Mathf.Sign(localVelocity.z);
 			
-			Quaternion rotation = Quaternion.Euler(v3.x, yaw, v3.z);
+			Quaternion rotation = Quaternion.Euler(euler.x, yaw, euler.z);
 			
 			// Moves three quarters of the way to the target each step and keeps the physics-driven
 			// pitch and roll.
@@ -762,12 +762,11 @@ public class Car : VehicleControl {
 				yRot = Mathf.Clamp(relativeVelocity.z/l, -turnRadius/10f, turnRadius/10f);
 				Debug.Log("Steer: " + steer);
 				
-				// 57.29578 converts radians to degrees.
-				transform.RotateAround(rearContactPatch.position + transform.right*l*steer, transform.up, yRot*57.29578f*steer*Time.deltaTime);
+				transform.RotateAround(rearContactPatch.position + transform.right*l*steer, transform.up, yRot*Mathf.Rad2Deg*steer*Time.deltaTime);
 			}
 			else {
 				yRot = Mathf.Clamp(relativeVelocity.z, -turnRadius/10f, turnRadius/10f);
-				transform.RotateAround(rearContactPatch.position, transform.up, yRot*57.29578f*steer*Time.deltaTime);
+				transform.RotateAround(rearContactPatch.position, transform.up, yRot*Mathf.Rad2Deg*steer*Time.deltaTime);
 			}
 		}
 	}
@@ -802,7 +801,7 @@ public class Car : VehicleControl {
 		else {
 			float flattener = 1 - (speed/(topSpeed/2));
 			
-			return minimumTurn + (flattener * (float)(maximumTurn - minimumTurn));
+			return minimumTurn + (flattener * (maximumTurn - minimumTurn));
 		}
 	}
 	
