@@ -193,8 +193,7 @@ public class ACComputerControl : MonoBehaviour {
 	{
 		// Turns the scripted speed into physics velocity with a 20% boost, so the crashed vehicle
 		// is thrown forward.
-		Vector3 newVel = transform.forward * vel * 1.2f;
-		rigidbody.velocity = newVel;
+		rigidbody.velocity = transform.forward * vel * 1.2f;
 		vel = 0f;
 	}
 
@@ -273,9 +272,7 @@ public class ACComputerControl : MonoBehaviour {
 				SetCrashVel();
 			}
 			
-			float drag = rigidbody.drag;
-			
-			if(drag < 1)
+			if(rigidbody.drag < 1)
 			{
 				SetCrashDrag();
 			}
@@ -415,26 +412,26 @@ public class ACComputerControl : MonoBehaviour {
 			}
 		
 			float newSteer = localTarPos.x / targetMag * 5f;
-			Vector3 curAngle = playerObject.transform.rotation.eulerAngles;
+			Vector3 playerAngle = playerObject.transform.rotation.eulerAngles;
 			Vector3 myAngle = transform.rotation.eulerAngles;
 			
 			// Squaring keeps the sign but sharpens the turn as the lateral offset grows, up to 25
 			// degrees from the player's heading.
-			float newYaw = curAngle.y + newSteer * newSteer * Mathf.Sign(newSteer);
+			float newYaw = playerAngle.y + newSteer * newSteer * Mathf.Sign(newSteer);
 			
 			Quaternion myRot = Quaternion.Euler(myAngle);
 			Quaternion destRot = Quaternion.Euler(0, newYaw, 0);
 			
 			transform.rotation = Quaternion.RotateTowards(myRot, destRot, 90 * Time.deltaTime);
 			
-			float acFowardVel = localTarPos.z;
+			float forwardOffset = localTarPos.z;
 			
 			Vector3 localPlayerVel = playerObject.transform.InverseTransformDirection(playerObject.rigidbody.velocity);
 			float playerVel = Mathf.Max(localPlayerVel.z, 0f);
 			
 			// Closes the gap by adding the forward offset to the player's forward speed, clamped
 			// to 0..200.
-			maxSpeed = Mathf.Clamp(playerVel + acFowardVel, 0f, 200f);
+			maxSpeed = Mathf.Clamp(playerVel + forwardOffset, 0f, 200f);
 			
 			// Overwrites the engine-scaled value set in Start; NavigateTowardsWaypoint sets it
 			// again each frame.
@@ -535,9 +532,7 @@ public class ACComputerControl : MonoBehaviour {
 			return;
 		}
 		
-		int curWP = GetCurrentWaypoint();
-		int rank = rankScript.GetCheckpoints();
-		int waypointDifference = curWP - rank;
+		int waypointDifference = GetCurrentWaypoint() - rankScript.GetCheckpoints();
 		
 		// Kinematic so the direct position writes are not fought by physics.
 		rigidbody.isKinematic = true;
@@ -601,9 +596,9 @@ public class ACComputerControl : MonoBehaviour {
 		targetRot.SetLookRotation(destDir);
 
 		// Turn rate grows with the square of speed, e.g. 60 gives 180 degrees per second.
-		float test = Mathf.Pow(vel, 2) * .05f;
-		float actTest = test * Time.deltaTime;
-		transform.rotation = Quaternion.RotateTowards(myRot, targetRot, actTest);
+		float turnSpeed = Mathf.Pow(vel, 2) * .05f;
+		float turnStep = turnSpeed * Time.deltaTime;
+		transform.rotation = Quaternion.RotateTowards(myRot, targetRot, turnStep);
 		
 		if(playerScript.leftEnemy == gameObject)
 		{
