@@ -21,7 +21,7 @@ public class SmoothFollowNew : MonoBehaviour
 	private GameObject instantiatedCar;
 	private GameObject spawn;
 	private ranking rankingScript;
-	private float countdownAngle;
+	private float countdownOffset;
 	
 	/// <summary>
 	/// In debugMode, uses bikeIndex. Otherwise uses the first bike whose selector reports it as
@@ -34,7 +34,7 @@ public class SmoothFollowNew : MonoBehaviour
 			carspawnPrefab = playerBikes[bikeIndex];
 		} else {
 			foreach (GameObject playerBike in playerBikes) {
-				RiderBikeSelector script = playerBike.GetComponent<RiderBikeSelector>() as RiderBikeSelector;
+				RiderBikeSelector script = playerBike.GetComponent<RiderBikeSelector>();
 				if (script != null && script.IsSelectedModel()) {
 					carspawnPrefab = playerBike;
 					break;
@@ -49,7 +49,7 @@ public class SmoothFollowNew : MonoBehaviour
 		if (spawn != null) {
 			instantiatedCar = Instantiate(carspawnPrefab, spawn.transform.position, spawn.transform.rotation) as GameObject;
 			// Every bike prefab must carry RiderBikeSelector and ACPlayer components.
-			instantiatedCar.GetComponent<RiderBikeSelector>().SetTextures(instantiatedCar.GetComponent<ACPlayer>() as ACPlayer);
+			instantiatedCar.GetComponent<RiderBikeSelector>().SetTextures(instantiatedCar.GetComponent<ACPlayer>());
 			target = instantiatedCar.transform;
 			isTargetRagdolling = false;
 		}
@@ -60,7 +60,7 @@ public class SmoothFollowNew : MonoBehaviour
 	/// </summary>
 	public GameObject RespawnPlayer(Transform destination) {
 		instantiatedCar = Instantiate(carspawnPrefab, destination.position, destination.rotation) as GameObject;
-		instantiatedCar.GetComponent<RiderBikeSelector>().SetTextures(instantiatedCar.GetComponent<ACPlayer>() as ACPlayer);
+		instantiatedCar.GetComponent<RiderBikeSelector>().SetTextures(instantiatedCar.GetComponent<ACPlayer>());
 		Debug.Log("We recreated the player");
 		target = instantiatedCar.transform;
 		isTargetRagdolling = false;
@@ -81,7 +81,7 @@ public class SmoothFollowNew : MonoBehaviour
 			spawn = GameObject.FindWithTag("Respawn");
 			if (spawn != null) {
 				instantiatedCar = Instantiate(carspawnPrefab, spawn.transform.position, spawn.transform.rotation) as GameObject;
-				instantiatedCar.GetComponent<RiderBikeSelector>().SetTextures(instantiatedCar.GetComponent<ACPlayer>() as ACPlayer);
+				instantiatedCar.GetComponent<RiderBikeSelector>().SetTextures(instantiatedCar.GetComponent<ACPlayer>());
 				Debug.Log("We created the player");
 				target = instantiatedCar.transform;
 				isTargetRagdolling = false;
@@ -121,16 +121,16 @@ public class SmoothFollowNew : MonoBehaviour
 		// During the countdown the camera drifts forward along the bike at 0.4 units per second.
 		// Afterwards it drifts back at the same rate and stops at 0.
 		if (rankingScript.IsDoingCountdown()) {
-			countdownAngle += Time.deltaTime*0.4f;
+			countdownOffset += Time.deltaTime*0.4f;
 		}
 		else {
-			countdownAngle -= Time.deltaTime*0.4f;
-			if (countdownAngle < 0) {
-				countdownAngle = 0f;
+			countdownOffset -= Time.deltaTime*0.4f;
+			if (countdownOffset < 0) {
+				countdownOffset = 0f;
 			}
 		}
 
-		transform.position += countdownAngle*target.forward;
+		transform.position += countdownOffset*target.forward;
 
 		// While ragdolling, rotation is frozen and the camera sits 80% of the way toward
 		// targetLook, 3 units up.
