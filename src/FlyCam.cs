@@ -11,8 +11,8 @@ public class FlyCam : MonoBehaviour {
 	{
 		if(WaypointCam.waypoints.Length > 0)
 		{
-			Vector3 wayPointInView = transform.InverseTransformPoint(new Vector3(WaypointCam.waypoints[currentWaypoint].position.x, WaypointCam.waypoints[currentWaypoint].position.y, WaypointCam.waypoints[currentWaypoint].position.z));
-			Vector3 target = new Vector3(WaypointCam.waypoints[currentWaypoint].position.x, WaypointCam.waypoints[currentWaypoint].position.y, WaypointCam.waypoints[currentWaypoint].position.z);
+			Vector3 wayPointInView = transform.InverseTransformPoint(WaypointCam.waypoints[currentWaypoint].position);
+			Vector3 target = WaypointCam.waypoints[currentWaypoint].position;
 			// The camera turns gradually toward the waypoint while always moving along its current
 			// forward, so it flies in arcs.
 			Quaternion q = Quaternion.LookRotation(target-transform.position);

@@ -12,6 +12,6 @@ public class HealthBarSlider : MonoBehaviour {
 	/// maxHealth must be non-zero; health is not clamped here.
 	/// </summary>
 	public void SetHealth(int health, int maxHealth) {
-		healthUISlider.sliderValue = ((float)health) / ((float)maxHealth);
+		healthUISlider.sliderValue = ((float)health) / maxHealth;
 	}
 }

@@ -28,9 +28,9 @@ public class WebCommunication : MonoBehaviour
 	    }
         else
         {
-            Texture2D newTextureFromWeb = (Texture2D) www.texture;
+            Texture2D newTextureFromWeb = www.texture;
 
-            m_guiTexture.texture = (Texture) newTextureFromWeb;
+            m_guiTexture.texture = newTextureFromWeb;
             // The inset uses the texture's pixel size, so the photo is drawn at native size.
             m_guiTexture.pixelInset = new Rect(0f, 0f, newTextureFromWeb.width, newTextureFromWeb.height);
         }
