@@ -95,18 +95,18 @@ public class ACPrefsManager
         return returnValue;
 	}
 
-	private static string intialRiderBucksKey = "00332456";
+	private static string initialRiderBucksKey = "00332456";
 	public static bool GetInitialRiderBucksAdded(){
 		// An absent key returns 54, which reads as false. Only an explicit true (98) reads as
 		// true.
-		return (UnityEngine.PlayerPrefs.GetInt(intialRiderBucksKey, 54) == 98);
+		return (UnityEngine.PlayerPrefs.GetInt(initialRiderBucksKey, 54) == 98);
 	}
 	public static void SetInitialRiderBucksAdded(bool val){
 		if (val){
-			UnityEngine.PlayerPrefs.SetInt(intialRiderBucksKey, 98);
+			UnityEngine.PlayerPrefs.SetInt(initialRiderBucksKey, 98);
 		}
 		else {
-			UnityEngine.PlayerPrefs.SetInt(intialRiderBucksKey, 54);
+			UnityEngine.PlayerPrefs.SetInt(initialRiderBucksKey, 54);
 		}
 	}
 	private static string initialBikeBucksKey = "00432556";
