@@ -3,8 +3,8 @@ using System.Collections;
 
 public class MenuItems : MonoBehaviour {
 	
-	private Hashtable ht = new Hashtable();
-	private Hashtable ht2 = new Hashtable();
+	private Hashtable enterArgs = new Hashtable();
+	private Hashtable exitArgs = new Hashtable();
 	
 	private Hashtable rt = new Hashtable();
 	
@@ -13,13 +13,13 @@ public class MenuItems : MonoBehaviour {
 	 {
 		// Built once and reused on every hover. Entering moves to z -13 and exiting back to z 3,
 		// each over 1 s.
-		ht.Add("z",-13); // the z position it will go to
-		ht.Add("time",1); // the time it will take to animate (seconds)
-		ht.Add("delay",0); // the delay until the animation starts (seconds)
+		enterArgs.Add("z",-13); // the z position it will go to
+		enterArgs.Add("time",1); // the time it will take to animate (seconds)
+		enterArgs.Add("delay",0); // the delay until the animation starts (seconds)
 		
-		ht2.Add("z",3); // the z position it will go to
-		ht2.Add("time",1); // the time it will take to animate (seconds)
-		ht2.Add("delay",0); // the delay until the animation starts (seconds)
+		exitArgs.Add("z",3); // the z position it will go to
+		exitArgs.Add("time",1); // the time it will take to animate (seconds)
+		exitArgs.Add("delay",0); // the delay until the animation starts (seconds)
 		
 		rt.Add("x",2); // the x position it will go to
 		rt.Add("time",1); // the time it will take to animate (seconds)
@@ -34,14 +34,14 @@ public class MenuItems : MonoBehaviour {
 	void OnMouseEnter () 
 	{
 		renderer.material.color = Color.red;
-    	iTween.MoveTo(gameObject, ht);
+    	iTween.MoveTo(gameObject, enterArgs);
 		
 	}
 	void OnMouseExit () 
 	{
 		
 		renderer.material.color = Color.white;
-		iTween.MoveTo(gameObject, ht2);
+		iTween.MoveTo(gameObject, exitArgs);
 		
 	}
 }
