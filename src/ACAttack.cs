@@ -762,8 +762,8 @@ public class ACAttack : MonoBehaviour {
 			// Higher Stunts unlock more of the tricks list. Range with int arguments excludes the
 			// upper bound. With 8 tricks and Stunts 4, floor(8 * 0.7) = 5, so indices 0 to 4 can
 			// be picked. If the bound is 0, Range(0, 0) returns 0.
-			int val = UnityEngine.Random.Range(0, Mathf.FloorToInt(tricks.Length * (0.5f + AllStatsManager.GetStunts()/20f)));
-			trickAnim = tricks[val];
+			int trickIndex = UnityEngine.Random.Range(0, Mathf.FloorToInt(tricks.Length * (0.5f + AllStatsManager.GetStunts()/20f)));
+			trickAnim = tricks[trickIndex];
 
 			m_AudioSource.clip = m_TrickClip;
 			m_AudioSource.Play();
